@@ -45,6 +45,14 @@ public class GameTests
         return Player.Instance;
     }
 
+    static Win WinScreen(byte collected)
+    {
+        Player.ObjectsCollected = collected;
+        Host.Start(2);
+        Run("frames 1");
+        return Program.Find<Win>("Win");
+    }
+
     [Fact]
     public void MainMenuOpens()
     {
@@ -224,10 +232,7 @@ public class GameTests
     [Fact]
     public void AllEightCollectedWinsAndAnyKeyQuits()
     {
-        Player.ObjectsCollected = 0b11111111;
-        Host.Start(2);
-        Run("frames 1");
-        var win = Program.Find<Win>("Win");
+        var win = WinScreen(0b11111111);
         Assert.Equal("You Win", win.TitleText.text);
         Assert.Equal("well done." + Win.PressAnyKey, win.MessageText.text);
         Assert.False(Host.QuitAsked);
@@ -340,14 +345,9 @@ public class GameTests
     [Fact]
     public void WinLoadsTheAlternativeScreenForExactlyOneTwoFourAndFiveElseEnds()
     {
-        Player.ObjectsCollected = 0b00110110;
-        Host.Start(2);
-        Run("frames 1");
+        WinScreen(0b00110110);
         Assert.Equal(3, Host.Scene);
-        Player.ObjectsCollected = 0b00110111;
-        Host.Start(2);
-        Run("frames 1");
-        var win = Program.Find<Win>("Win");
+        var win = WinScreen(0b00110111);
         Assert.Equal("you ended", win.TitleText.text);
         Assert.Equal("nice job." + Win.PressAnyKey, win.MessageText.text);
     }
