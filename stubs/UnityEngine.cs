@@ -301,7 +301,7 @@ namespace UnityEngine
             Console.WriteLine($"{gameObject.name} {what} {clip?.name ?? "no clip"} (volume {volume}, pitch {pitch}, loop {loop}, mute {mute})");
     }
 
-    public enum KeyCode { None = 0, Tab = 9 }
+    public enum KeyCode { Tab = 9 }
     public enum CursorLockMode { None, Locked }
 
     public static class Input
