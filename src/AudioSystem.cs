@@ -98,7 +98,7 @@ public static class AudioManager//an audio emmiter object which can handle sound
         // Parenting to the player body makes the sources move with the player; this needs
         // Player.Instance set first.
         SourceObject.transform.SetParent(Player.Instance.PlayerBody);
-        SourceObject.transform.position = Vector3.up * 1.6f;//ear level
+        SourceObject.transform.localPosition = Vector3.up * 1.6f;//ear level
 
         // Calling Initiate again makes a new parent object and replaces every track, leaving the
         // old sources behind.

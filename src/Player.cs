@@ -205,9 +205,9 @@ public class Player : MonoBehaviour
         PlayerBody.transform.position = target.position + (Vector3.up*0.08f);//teleporting
         PlayerBody.transform.eulerAngles = new Vector3(0, target.eulerAngles.y, 0);
         Camera.transform.eulerAngles = new Vector3(target.eulerAngles.x, 0, 0);
-        // The pitch field is synced, or the next MoveCamera would snap back; a target pitch above
-        // 85 is clamped next frame.
-        CameraxRotation = target.eulerAngles.x;
+        // The pitch field is synced as a signed angle, or the next MoveCamera would snap back; a
+        // target pitch beyond 85 either way is clamped next frame.
+        CameraxRotation = Mathf.DeltaAngle(0, target.eulerAngles.x);
 
         Controller.enabled = true;//enabling player
     }
@@ -227,7 +227,7 @@ public class Player : MonoBehaviour
         // A small constant push down keeps isGrounded true on slopes.
         Velocity.y = -0.5f;
         if (!IsGrounded)//applying gravity if not grounded, adding the previous y velocity and more downwards force. if grounded then keeping a small constant downwards velocity
-            Velocity.y += prevYVelocity + Gravity * Time.deltaTime;
+            Velocity.y = prevYVelocity + Gravity * Time.deltaTime;
 
         Controller.Move(Velocity * Time.deltaTime);//moving the player depending on the velocity units
 

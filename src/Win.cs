@@ -43,9 +43,8 @@ public class Win : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // anyKey is also true while the key that ended the previous scene is held, so that can
-        // quit at once.
-        if(Input.anyKey)//closing the application
+        // Only a new press counts, so a key still held from the previous scene does not quit.
+        if(Input.anyKeyDown)//closing the application
         {
             Application.Quit();
         }

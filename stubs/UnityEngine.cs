@@ -17,6 +17,7 @@ namespace UnityEngine
         public static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
         public static readonly List<GameObject> Objects = new List<GameObject>();
         public static bool MouseHeld, QuitAsked;
+        internal static bool mouseBefore;
         public static int Scene = -1;
         internal static int? Next;
         internal static readonly List<GameObject> Doomed = new List<GameObject>();
@@ -30,7 +31,7 @@ namespace UnityEngine
         public static void Start(int scene)
         {
             Axes.Clear(); Keys.Clear(); Doomed.Clear();
-            MouseHeld = QuitAsked = false;
+            MouseHeld = QuitAsked = mouseBefore = false;
             Application.targetFrameRate = -1;
             Cursor.lockState = CursorLockMode.None; Cursor.visible = true;
             time = 0; frame = 0; Next = scene;
@@ -52,6 +53,7 @@ namespace UnityEngine
             foreach (var gone in Doomed) Objects.RemoveAll(o => o.Within(gone));
             Doomed.Clear();
             Keys.Clear();
+            mouseBefore = MouseHeld;
             if (Next != null) Load();
         }
 
@@ -146,7 +148,7 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        Vector3 localPosition;
+        public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = new Vector3(1, 1, 1);
         public Transform parent { get; private set; }
@@ -309,7 +311,7 @@ namespace UnityEngine
         public static float GetAxis(string axisName) => Host.Axes.TryGetValue(axisName, out var v) ? v : 0;
         public static bool GetKeyDown(KeyCode key) => Host.Keys.Contains(key);
         public static bool GetMouseButton(int button) => button == 0 && Host.MouseHeld;
-        public static bool anyKey => Host.Keys.Count > 0 || Host.MouseHeld;
+        public static bool anyKeyDown => Host.Keys.Count > 0 || (Host.MouseHeld && !Host.mouseBefore);
     }
 
     public static class Cursor

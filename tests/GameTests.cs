@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -133,7 +134,8 @@ public class GameTests
         Run("axis Horizontal 0", "axis Vertical 0");
         body.position = new Vector3(0, 2, 0);
         Run("frames 10");
-        Assert.InRange(body.position.y, 0.1f, 1.5f);
+        // About half g t squared after the push down: 0.35 m. Three times gravity falls past 1.2.
+        Assert.InRange(body.position.y, 1.6f, 1.7f);
         Run("frames 30");
         Assert.Equal(0, body.position.y);
     }
@@ -227,6 +229,10 @@ public class GameTests
         Assert.Equal(90, player.PlayerBody.eulerAngles.y, 2);
         Assert.Equal(10, player.Camera.localRotation.eulerAngles.x, 2);
         Assert.False(player.FreezeInputs || player.FreezePhysics);
+        target.eulerAngles = new Vector3(-10, 0, 0);
+        fade.StartCoroutine(fade.TeleportAnimation(target, true));
+        Run("frames 1");
+        Assert.Equal(350, player.Camera.localRotation.eulerAngles.x, 2);
     }
 
     [Fact]
@@ -235,6 +241,12 @@ public class GameTests
         var win = WinScreen(0b11111111);
         Assert.Equal("You Win", win.TitleText.text);
         Assert.Equal("well done." + Win.PressAnyKey, win.MessageText.text);
+        Assert.False(Host.QuitAsked);
+        Host.Start(0);
+        Run("mouse down", "frames 1");
+        SceneManager.LoadScene(2);
+        Run("frames 2");
+        Assert.Equal(2, Host.Scene);
         Assert.False(Host.QuitAsked);
         Run("key Tab", "frames 1");
         Assert.True(Host.QuitAsked);
