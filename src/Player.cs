@@ -160,9 +160,9 @@ public class Player : MonoBehaviour
                 if (Input.GetMouseButton(0))//if the mouse button is pressed
                 {
                     // A collectable-tagged object without CollectableObject throws here.
-                    var go = searchresults.transform.gameObject.GetComponent<CollectableObject>();
-                    CollectObject(go.ID);//collecting the item
-                    go.OnCollect();//confirming the collect
+                    var collectable = searchresults.transform.gameObject.GetComponent<CollectableObject>();
+                    CollectObject(collectable.ID);//collecting the item
+                    collectable.OnCollect();//confirming the collect
                 }
                 return;//quit execution
             }
