@@ -134,7 +134,7 @@ public class GameTests
         Run("axis Horizontal 0", "axis Vertical 0");
         body.position = new Vector3(0, 2, 0);
         Run("frames 10");
-        // About half g t squared after the push down: 0.35 m. Three times gravity falls past 1.2.
+        // About half g t squared after the push down: 0.35 m. Adding the push again each frame falls below 1.2.
         Assert.InRange(body.position.y, 1.6f, 1.7f);
         Run("frames 30");
         Assert.Equal(0, body.position.y);
